@@ -3,14 +3,14 @@ using System;
 using System.Drawing;
 
 
-namespace CNCalendarWeather
+namespace WeatherComHelper
 {
     /// <summary>
     /// 天气信息类
     /// </summary>
-    public class Weather : IDisposable
+    public class WeatherCom : IDisposable
     {
-        public Weather()
+        public WeatherCom()
         {
             // Every image slot starts with the placeholder so display code never meets a null
             // image before the forecast is loaded.
