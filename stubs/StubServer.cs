@@ -108,7 +108,6 @@ namespace WeatherStub
                 }
                 var head = Encoding.ASCII.GetBytes(string.Format("HTTP/1.1 {0} {1}\r\nContent-Type: {2}\r\nContent-Length: {3}\r\nConnection: close\r\n\r\n",
                     status, status == 200 ? "OK" : "Error", contentType, body.Length));
-                // 头与正文一次写出：开放平台的客户端只读一次
                 byte[] reply = head.Concat(body).ToArray();
                 stream.Write(reply, 0, reply.Length);
             }
@@ -247,7 +246,7 @@ namespace WeatherStub
                         { "l1", (string)area.Attribute("Temp") },
                         { "l2", Digits((string)area.Attribute("SD")) },
                         { "l3", Digits((string)area.Attribute("WS")) },
-                        { "l4", Array.IndexOf(Directions, (string)area.Attribute("WD")).ToString() },
+                        { "l4", area.Attribute("WD") == null ? null : Array.IndexOf(Directions, (string)area.Attribute("WD")).ToString() },
                         { "l7", DateTime.Now.ToString("HH:mm") }
                     }) + "}";
                 case "index":
@@ -329,9 +328,12 @@ namespace WeatherStub
             return Regex.Match(text, @"\d+").Value;
         }
 
+        /// <summary>
+        /// 值为 null 的字段不写出
+        /// </summary>
         private static string Json(Dictionary<string, string> values)
         {
-            return "{" + string.Join(",", values.Select(v => "\"" + v.Key + "\":\"" + v.Value + "\"")) + "}";
+            return "{" + string.Join(",", values.Where(v => v.Value != null).Select(v => "\"" + v.Key + "\":\"" + v.Value + "\"")) + "}";
         }
 
         /// <summary>

@@ -65,6 +65,49 @@ namespace CNCalendarWeather.Tests
         }
 
         [Fact]
+        public void ForecastLongerThanTheFirstReadIsReadWhole()
+        {
+            XElement area = fixture.Stub.Data.Elements("Area").Single(a => (string)a.Attribute("Id") == "101280101");
+            string city = new string('广', 1300);
+            area.SetAttributeValue("City", city);
+            try
+            {
+                var weather = new WeatherApi.Weather();
+                weather.RefreshWeather("101280101", WeatherType.forecast3d);
+                Assert.Equal(city, weather.City);
+            }
+            finally
+            {
+                area.SetAttributeValue("City", "广州");
+            }
+        }
+
+        [Fact]
+        public void RepliesWithoutTheWindDirectionGiveAnEmptyDirection()
+        {
+            XElement area = fixture.Stub.Data.Elements("Area").Single(a => (string)a.Attribute("Id") == "101280101");
+            XElement day = area.Element("Day");
+            area.SetAttributeValue("WD", null);
+            day.SetAttributeValue("Wind", null);
+            try
+            {
+                var weather = new WeatherApi.Weather();
+                weather.RefreshWeather("101280101", WeatherType.observe);
+                Assert.Equal("19", weather.Temp);
+                Assert.Equal("", weather.WD);
+
+                weather.RefreshWeather("101280101", WeatherType.forecast3d);
+                Assert.Equal("多云", weather.Weather1);
+                Assert.Equal("", weather.Wind1);
+            }
+            finally
+            {
+                area.SetAttributeValue("WD", "东南风");
+                day.SetAttributeValue("Wind", "3");
+            }
+        }
+
+        [Fact]
         public void IndexPutsEveryItemOnALineOfItsOwn()
         {
             var weather = new WeatherApi.Weather();

@@ -213,9 +213,8 @@ namespace CNCalendarWeather
         private void BtnSetWeather_OnClick(object sender, RoutedEventArgs e)
         {
 
-            // Only the city is checked; CmbArea.SelectedValue and SelectedItem are still
-            // dereferenced below.
-            if (CmbCity.SelectedValue == null) return;
+            // Nothing is saved until a city and one of its areas are chosen.
+            if (CmbCity.SelectedValue == null || CmbArea.SelectedValue == null) return;
             Share.WIniFiles.WriteString("Weather", "CurrentAreaCode", CmbArea.SelectedValue.ToString());
             var areas = CmbArea.SelectedItem as ProvincesCitys.Areas;
             Share.WIniFiles.WriteString("Weather", "CurrentArea", areas.Name);

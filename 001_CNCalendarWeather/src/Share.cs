@@ -59,6 +59,7 @@ namespace CNCalendarWeather
                 }
                 catch(Exception)
                 {
+                    loca.Close();
                     return false;
                 }
             }
@@ -73,6 +74,7 @@ namespace CNCalendarWeather
                 }
                 catch (Exception)
                 {
+                    loca.Close();
                     return false;
                 }
             }
@@ -137,6 +139,7 @@ namespace CNCalendarWeather
                 // If the Run key is missing loca is null; the exception is caught and the result
                 // stays false.
                 string pathValue = (string)loca.GetValue(name);
+                loca.Close();
                 result = string.IsNullOrEmpty(pathValue) ? false : true;
             }catch(Exception e)
             {
@@ -175,6 +178,7 @@ namespace CNCalendarWeather
                 errorCount = urls.Length;
             }
 
+            p.Dispose();
             return result;
         }
 
@@ -183,13 +187,14 @@ namespace CNCalendarWeather
         public static ArrayList GetSource(string PageUrl)
         {
             ArrayList alSource = new ArrayList();
+            WebResponse result1 = null;
             try
             {
                 //用指定的URI生成一个WebRequest类
                 WebRequest result = WebRequest.Create(PageUrl);
                 result.Timeout = 10000;  // 设置超时时间
                 //得到的响应
-                WebResponse result1 = result.GetResponse();
+                result1 = result.GetResponse();
                 Stream mystream = result1.GetResponseStream();
                //如果乱码 修改编码方式 GB2312 此处为修改区！！"GB2312"
                 Encoding encode = Encoding.GetEncoding("GB2312");
@@ -217,6 +222,11 @@ namespace CNCalendarWeather
                 // Callers get null on any failure, but an empty list when the response has no
                 // stream.
                 return null;
+            }
+            finally
+            {
+                if (result1 != null)
+                    result1.Close();
             }
         }
 

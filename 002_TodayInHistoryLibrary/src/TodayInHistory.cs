@@ -236,11 +236,12 @@ namespace TodayInHistoryLibrary
         /// </summary>  
         public string GetSource(string PageUrl)
         {
+            WebResponse wbRp = null;
             try
             {
                 WebRequest wbRT = WebRequest.Create(PageUrl);//创建对象  
                 wbRT.Timeout = 10000; //TimeOut10000毫秒  
-                WebResponse wbRp = wbRT.GetResponse();
+                wbRp = wbRT.GetResponse();
                 //获取被请求网页的响应流  
                 Stream sm = wbRp.GetResponseStream();
                 //编码，这里的编码要与被请求的网页编码一致（克隆时编码不一致导致克隆失败）  
@@ -259,6 +260,11 @@ namespace TodayInHistoryLibrary
                 // empty list.
                 Console.WriteLine(e.Message);//输出捕获的错误  
                 return "";
+            }
+            finally
+            {
+                if (wbRp != null)
+                    wbRp.Close();
             }
 
         }

@@ -353,7 +353,8 @@ namespace WeatherApi
         #region    private byte[] buff = new byte[5120];
         /// <summary>
         /// One buffer serves every refresh on this instance. Each call overwrites it from the
-        /// start, and only the first realLen bytes count as the current response.
+        /// start, growing it when a response is longer, and only the first realLen bytes count
+        /// as the current response.
         /// </summary>
         private byte[] buff = new byte[5120];
         #endregion
@@ -466,20 +467,24 @@ namespace WeatherApi
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                 req.Timeout = 10000;
                 req.UserAgent = "Mozilla/5.0 (Windows; U; Windows NT 6.0; zh-CN; rv:1.8.1.4) Gecko/20070515 Firefox/2.0.0.4";
-                HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-                Stream stream = resp.GetResponseStream();
-                // Only one Read call is made. The parsed text is whatever that call returned, at
-                // most 5120 bytes.
-                realLen = stream.Read(buff, 0, buff.Length);
-                stream.Close();
+                using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+                using (Stream stream = resp.GetResponseStream())
+                {
+                    // The body may come in several chunks, so Read is called until the stream
+                    // ends; a full buffer is doubled first.
+                    int n;
+                    while ((n = stream.Read(buff, realLen, buff.Length - realLen)) > 0)
+                        if ((realLen += n) == buff.Length)
+                            Array.Resize(ref buff, buff.Length * 2);
+                    stream.Close();
+                }
             }
             catch (System.Exception)
             {
 
             }
-            // When the request throws, realLen stays 0 and the stream is empty. The parser then
-            // gets no JSON, and its exception is swallowed, so the properties keep their previous
-            // values.
+            // When the request throws, the stream holds no JSON or only the part read before. The
+            // parser's exception is swallowed, so the properties keep their previous values.
             var mStream = new MemoryStream(buff, 0, realLen);
             switch (type)
             {
@@ -541,7 +546,7 @@ namespace WeatherApi
                 // An unknown or missing direction code gives an empty string instead of a
                 // KeyNotFoundException. Wind force (l3) and humidity (l2) are stored as sent,
                 // without translation.
-                WD = WindInfoDir.ContainsKey(weatherfo.l.l4) ? WindInfoDir[weatherfo.l.l4] : string.Empty;
+                WD = WindInfoDir.ContainsKey(weatherfo.l.l4 ?? string.Empty) ? WindInfoDir[weatherfo.l.l4] : string.Empty;
                 WS = weatherfo.l.l3;
                 SD = weatherfo.l.l2;
                 Time = weatherfo.l.l7;
@@ -570,12 +575,12 @@ namespace WeatherApi
                     // The Chinese descriptions are written back onto each deserialized day item.
                     // The second loop below reads them from there. fa/fb are weather codes, fe/ff
                     // wind direction and fg/fh wind force.
-                    w.fa_des = this.weatherInfo.ContainsKey(w.fa) ? this.weatherInfo[w.fa] : string.Empty;
-                    w.fb_des = this.weatherInfo.ContainsKey(w.fb) ? this.weatherInfo[w.fb] : string.Empty;
-                    w.fe_des = WindInfoDir .ContainsKey(w.fe)? WindInfoDir[w.fe] :string.Empty;
-                    w.ff_des = WindInfoDir.ContainsKey(w.ff) ? WindInfoDir[w.ff] : string.Empty;
-                    w.fg_des = WindInfo.ContainsKey(w.fg) ? WindInfo[w.fg] : string.Empty;
-                    w.fh_des = WindInfo.ContainsKey(w.fh) ? WindInfo[w.fh] : string.Empty;
+                    w.fa_des = this.weatherInfo.ContainsKey(w.fa ?? string.Empty) ? this.weatherInfo[w.fa] : string.Empty;
+                    w.fb_des = this.weatherInfo.ContainsKey(w.fb ?? string.Empty) ? this.weatherInfo[w.fb] : string.Empty;
+                    w.fe_des = WindInfoDir .ContainsKey(w.fe ?? string.Empty)? WindInfoDir[w.fe] :string.Empty;
+                    w.ff_des = WindInfoDir.ContainsKey(w.ff ?? string.Empty) ? WindInfoDir[w.ff] : string.Empty;
+                    w.fg_des = WindInfo.ContainsKey(w.fg ?? string.Empty) ? WindInfo[w.fg] : string.Empty;
+                    w.fh_des = WindInfo.ContainsKey(w.fh ?? string.Empty) ? WindInfo[w.fh] : string.Empty;
                 }
             }
             catch (SerializationException)
