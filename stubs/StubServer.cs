@@ -137,7 +137,10 @@ namespace WeatherStub
             throw new KeyNotFoundException();
         }
 
-        private XElement Area(string code)
+        /// <summary>
+        /// 数据里某个地区编码的 Area，没有时 KeyNotFoundException
+        /// </summary>
+        public XElement Area(string code)
         {
             return Data.Elements("Area").FirstOrDefault(area => (string)area.Attribute("Id") == code) ?? throw new KeyNotFoundException();
         }

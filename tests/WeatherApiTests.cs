@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 using WeatherType = WeatherApi.Weather.WeatherType;
@@ -34,7 +33,7 @@ namespace CNCalendarWeather.Tests
         [Fact]
         public void ForecastWithAnEmptyDayPartShowsTheNight()
         {
-            XElement day = fixture.Stub.Data.Elements("Area").Single(a => (string)a.Attribute("Id") == "101020100").Element("Day");
+            XElement day = fixture.Stub.Area("101020100").Element("Day");
             day.SetAttributeValue("Weather", "");
             day.SetAttributeValue("High", "");
             try
@@ -67,7 +66,7 @@ namespace CNCalendarWeather.Tests
         [Fact]
         public void ForecastLongerThanTheFirstReadIsReadWhole()
         {
-            XElement area = fixture.Stub.Data.Elements("Area").Single(a => (string)a.Attribute("Id") == "101280101");
+            XElement area = fixture.Stub.Area("101280101");
             string city = new string('广', 1300);
             area.SetAttributeValue("City", city);
             try
@@ -85,7 +84,7 @@ namespace CNCalendarWeather.Tests
         [Fact]
         public void RepliesWithoutTheWindDirectionGiveAnEmptyDirection()
         {
-            XElement area = fixture.Stub.Data.Elements("Area").Single(a => (string)a.Attribute("Id") == "101280101");
+            XElement area = fixture.Stub.Area("101280101");
             XElement day = area.Element("Day");
             area.SetAttributeValue("WD", null);
             day.SetAttributeValue("Wind", null);
