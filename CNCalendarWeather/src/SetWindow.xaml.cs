@@ -158,7 +158,7 @@ namespace CNCalendarWeather
 
             // SelectedValue is the province Name, used directly as an element name to find that
             // province's City nodes.
-            var c = doc.Descendants(CmbPro.SelectedValue.ToString()).Select(pro => pro);
+            var c = doc.Descendants(CmbPro.SelectedValue.ToString());
 
             var cc = c.Descendants("City").Select(pro => pro.Attribute("Name").Value);
 
@@ -187,7 +187,7 @@ namespace CNCalendarWeather
         private void CmbCity_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var doc = XDocument.Load(Share.xmlPath);
-            var c = doc.Descendants(CmbPro.SelectedValue.ToString()).Select(pro => pro);
+            var c = doc.Descendants(CmbPro.SelectedValue.ToString());
             // SelectedValue is null while the city list is being replaced, so the null check
             // yields an empty area list instead of throwing.
             var cc = c.Descendants("City").Where(pro => CmbCity.SelectedValue != null && pro.Attribute("Name").Value == CmbCity.SelectedValue.ToString());

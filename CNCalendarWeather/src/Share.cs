@@ -141,9 +141,8 @@ namespace CNCalendarWeather
                 string pathValue = (string)loca.GetValue(name);
                 loca.Close();
                 result = string.IsNullOrEmpty(pathValue) ? false : true;
-            }catch(Exception e)
+            }catch(Exception)
             {
-                string str = e.Message;
             }
 
             return result;

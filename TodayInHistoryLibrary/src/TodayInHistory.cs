@@ -178,7 +178,6 @@ namespace TodayInHistoryLibrary
             string result = rgx.Replace(kk, "")
             .Replace("·", "")
             .Replace("（图）", "");
-            result.Trim();
             // The capture group keeps each year token in the split result, so odd indices are
             // years and the next index is that year's event text. For example, "x1990年a1991年b"
             // splits to ["x","1990年","a","1991年","b"], which gives "1990年a" and "1991年b".

@@ -379,7 +379,6 @@ namespace WeatherComHelper
             try
             {
                 WebRequest wRequest = WebRequest.Create(url);
-                wRequest.GetResponse();
                 // The reply is decoded as UTF-8 whatever charset the server declares.
                 using (StreamReader sr = new StreamReader(wRequest.GetResponse().GetResponseStream(), Encoding.UTF8))
                 {

@@ -461,7 +461,6 @@ namespace WeatherApi
             string url = GetSmartWeatherApi(baseurl, code, type, DateTime.Now.ToString("yyyyMMddHHmm"),
                             Appid, Key);
             int realLen = 0;
-            string xmlStr = null;
             try
             {
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
