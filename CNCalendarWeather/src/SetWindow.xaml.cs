@@ -39,14 +39,14 @@ namespace CNCalendarWeather
         /// </summary>
         private void Ini()
         {
-            string s = Share.WIniFiles.ReadString("Weather", "CurrentProvince", "");
-            string s2 = Share.WIniFiles.ReadString("Weather", "CurrentArea", "");
-            string s3 = Share.WIniFiles.ReadString("Weather", "CurrentCity", "");
+            string province = Share.WIniFiles.ReadString("Weather", "CurrentProvince", "");
+            string area = Share.WIniFiles.ReadString("Weather", "CurrentArea", "");
+            string city = Share.WIniFiles.ReadString("Weather", "CurrentCity", "");
             // The name must match the one passed to RunWhenStart in ChkAutoRun_OnClick, or the
             // checkbox will not reflect the Run entry.
             ChkAutoRun.IsChecked =Share.IsAutoStartup("BrilaRixWeatherWPF");
 
-            provinces.CurrentArea = string.Format("已定制：{0} {1} {2}", s, s3, s2);
+            provinces.CurrentArea = string.Format("已定制：{0} {1} {2}", province, city, area);
             TxtBCurrentArea.Text = provinces.CurrentArea;
 
             SliderOpacity.Value = Convert.ToDouble(Share.WIniFiles.ReadString("Weather", "BackgroundOpacity", "0.5"));
@@ -57,13 +57,13 @@ namespace CNCalendarWeather
             // The stored value is the full ToString of a PropertyInfo from Colors.GetProperties,
             // e.g. "System.Windows.Media.Color Black", so the default matches the Black entry in
             // CmbColor.
-            string s4 = Share.WIniFiles.ReadString("Weather", "BackgroundColor", "System.Windows.Media.Color Black");
+            string backgroundColor = Share.WIniFiles.ReadString("Weather", "BackgroundColor", "System.Windows.Media.Color Black");
 
             // Runs before SetWindow_OnLoaded binds the province list, so CmbColor must already be
             // filled from the ObjectDataProvider; with no match the selection stays empty.
             foreach (object color in CmbColor.Items)
             {
-                if (color.ToString() == s4)
+                if (color.ToString() == backgroundColor)
                 {
                     CmbColor.SelectedItem = color;
                 }

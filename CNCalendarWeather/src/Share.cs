@@ -186,15 +186,15 @@ namespace CNCalendarWeather
         public static ArrayList GetSource(string PageUrl)
         {
             ArrayList alSource = new ArrayList();
-            WebResponse result1 = null;
+            WebResponse response = null;
             try
             {
                 //用指定的URI生成一个WebRequest类
-                WebRequest result = WebRequest.Create(PageUrl);
-                result.Timeout = 10000;  // 设置超时时间
+                WebRequest request = WebRequest.Create(PageUrl);
+                request.Timeout = 10000;  // 设置超时时间
                 //得到的响应
-                result1 = result.GetResponse();
-                Stream mystream = result1.GetResponseStream();
+                response = request.GetResponse();
+                Stream mystream = response.GetResponseStream();
                //如果乱码 修改编码方式 GB2312 此处为修改区！！"GB2312"
                 Encoding encode = Encoding.GetEncoding("GB2312");
                 if (mystream != null)
@@ -224,8 +224,8 @@ namespace CNCalendarWeather
             }
             finally
             {
-                if (result1 != null)
-                    result1.Close();
+                if (response != null)
+                    response.Close();
             }
         }
 

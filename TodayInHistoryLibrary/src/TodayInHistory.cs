@@ -161,21 +161,21 @@ namespace TodayInHistoryLibrary
         /// <returns></returns>  
         private List<string> InterceptString(string str, string start, string end)
         {
-            var str_ = StripHtml(str);
-            string kk = "";
+            var text = StripHtml(str);
+            string section = "";
             // The last day has no following date heading to stop at, so its section ends at the
             // "返回页首" marker instead. This is why the last entry of ThisMonthHistory can pass the
             // same day as both start and end.
             if (start != ThisLastDay)
-                kk = GetValue(str_, start, end);
+                section = GetValue(text, start, end);
             //提取日历之后的开始  
             else
-                kk = GetValue(str_, start, "返回页首");
+                section = GetValue(text, start, "返回页首");
 
             Regex rgx = new Regex(@"\s+");
 
             // All whitespace is removed, including spaces inside the event text.
-            string result = rgx.Replace(kk, "")
+            string result = rgx.Replace(section, "")
             .Replace("·", "")
             .Replace("（图）", "");
             // The capture group keeps each year token in the split result, so odd indices are
@@ -204,8 +204,8 @@ namespace TodayInHistoryLibrary
         /// <returns></returns>  
         private string GetHistory(string month)
         {
-            var string_ = string.Format("http://baike.baidu.com.cn/daily-post/{0}.html", month);
-            return GetSource(string_);
+            var url = string.Format("http://baike.baidu.com.cn/daily-post/{0}.html", month);
+            return GetSource(url);
         }
 
         /// <summary>  

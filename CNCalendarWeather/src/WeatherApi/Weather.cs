@@ -504,15 +504,15 @@ namespace WeatherApi
         /// <param name="mStream"></param>
         private void WeatherI(MemoryStream mStream)
         {
-            WeatherJson weatherfo = null;
+            WeatherJson weatherJson = null;
             try
             {
             
-                weatherfo = ser.ReadObject(mStream) as WeatherJson;
-                if (weatherfo == null)
+                weatherJson = ser.ReadObject(mStream) as WeatherJson;
+                if (weatherJson == null)
                     return;
                 var sb=new StringBuilder();
-                foreach (var w in weatherfo.i)
+                foreach (var w in weatherJson.i)
                 {
                     // Each index item becomes "i2:i5" followed by a newline, for example "穿衣:较冷"
                     // and then a line break.
@@ -535,20 +535,20 @@ namespace WeatherApi
         /// <param name="mStream"></param>
         private void WeatherL(MemoryStream mStream)
         {
-            WeatherJson weatherfo = null;
+            WeatherJson weatherJson = null;
             try
             {
-                weatherfo = ser.ReadObject(mStream) as WeatherJson;
-                if (weatherfo == null)
+                weatherJson = ser.ReadObject(mStream) as WeatherJson;
+                if (weatherJson == null)
                     return;
-                Temp = weatherfo.l.l1;
+                Temp = weatherJson.l.l1;
                 // An unknown or missing direction code gives an empty string instead of a
                 // KeyNotFoundException. Wind force (l3) and humidity (l2) are stored as sent,
                 // without translation.
-                WD = WindInfoDir.ContainsKey(weatherfo.l.l4 ?? string.Empty) ? WindInfoDir[weatherfo.l.l4] : string.Empty;
-                WS = weatherfo.l.l3;
-                SD = weatherfo.l.l2;
-                Time = weatherfo.l.l7;
+                WD = WindInfoDir.ContainsKey(weatherJson.l.l4 ?? string.Empty) ? WindInfoDir[weatherJson.l.l4] : string.Empty;
+                WS = weatherJson.l.l3;
+                SD = weatherJson.l.l2;
+                Time = weatherJson.l.l7;
             }
             catch (SerializationException)
             {
@@ -560,16 +560,16 @@ namespace WeatherApi
         /// <param name="mStream"></param>
         public void WeatherF(MemoryStream mStream)
         {
-            WeatherJson weatherfo = null;
+            WeatherJson weatherJson = null;
             try
             {
-                weatherfo = ser.ReadObject(mStream) as WeatherJson;
-                if (weatherfo == null)
+                weatherJson = ser.ReadObject(mStream) as WeatherJson;
+                if (weatherJson == null)
                     return;
                 // A missing city name is stored as an empty string, not null, so bindings always
                 // get text.
-                City = weatherfo.c.c5 ?? string.Empty;
-                foreach (WeatherF1 w in weatherfo.f.f1)
+                City = weatherJson.c.c5 ?? string.Empty;
+                foreach (WeatherF1 w in weatherJson.f.f1)
                 {
                     // The Chinese descriptions are written back onto each deserialized day item.
                     // The second loop below reads them from there. fa/fb are weather codes, fe/ff
@@ -593,25 +593,25 @@ namespace WeatherApi
             var weatherInfo3 = new Dictionary<int, string>();
             try
             {
-                // When deserialization failed, weatherfo is null here. The resulting exception is
+                // When deserialization failed, weatherJson is null here. The resulting exception is
                 // caught below, and every forecast property keeps its old value.
-                if (weatherfo.f.f1 == null)
+                if (weatherJson.f.f1 == null)
                     return;
-                for (int i = 0; i < weatherfo.f.f1.Count(); i++)
+                for (int i = 0; i < weatherJson.f.f1.Count(); i++)
                 {
 
                     // The same code for fa and fb gives one word, for example "01"/"01" gives 多云.
                     // Different codes give "fa转fb", for example "01"/"02" gives 多云转阴. An empty fa
                     // description (unknown code) gives only the fb description.
-                    var weather1 = weatherfo.f.f1[i].fa == weatherfo.f.f1[i].fb ?
-                        weatherfo.f.f1[i].fa_des : (weatherfo.f.f1[i].fa_des == "" ? weatherfo.f.f1[i].fb_des : weatherfo.f.f1[i].fa_des + "转" + weatherfo.f.f1[i].fb_des);
+                    var weather1 = weatherJson.f.f1[i].fa == weatherJson.f.f1[i].fb ?
+                        weatherJson.f.f1[i].fa_des : (weatherJson.f.f1[i].fa_des == "" ? weatherJson.f.f1[i].fb_des : weatherJson.f.f1[i].fa_des + "转" + weatherJson.f.f1[i].fb_des);
                     // An empty fc gives only fd, for example "3℃". Otherwise the result is "fd℃ ~
                     // fc℃", for example fd "3" and fc "10" give "3℃ ~ 10℃".
-                    var temp1 = weatherfo.f.f1[i].fc == "" ? weatherfo.f.f1[i].fd + "℃" : weatherfo.f.f1[i].fd + "℃ ~ " + weatherfo.f.f1[i].fc + "℃";
+                    var temp1 = weatherJson.f.f1[i].fc == "" ? weatherJson.f.f1[i].fd + "℃" : weatherJson.f.f1[i].fd + "℃ ~ " + weatherJson.f.f1[i].fc + "℃";
                     // Only the fe direction and the fg force are shown. The ff and fh descriptions
                     // are computed above but are not copied into properties.
-                    string wind1 = weatherfo.f.f1[i].fe_des;
-                    string fl1 = weatherfo.f.f1[i].fg_des;
+                    string wind1 = weatherJson.f.f1[i].fe_des;
+                    string fl1 = weatherJson.f.f1[i].fg_des;
 
                     weatherInfo[i] = weather1;
                     weatherInfo1[i] = temp1;
