@@ -475,7 +475,6 @@ namespace WeatherApi
                     while ((n = stream.Read(buff, realLen, buff.Length - realLen)) > 0)
                         if ((realLen += n) == buff.Length)
                             Array.Resize(ref buff, buff.Length * 2);
-                    stream.Close();
                 }
             }
             catch (System.Exception)
